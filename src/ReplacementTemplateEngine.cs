@@ -3,6 +3,7 @@ using System.Text;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using NUnit.Framework;
 using Omega.Alpha.Common;
 
@@ -58,6 +59,15 @@ namespace ReplacementTemplateEngine
         [Test]
         public void RegexReplace()
         {
+            var builder = new StringBuilder();
+
+            foreach (var news in TestObjects.NewsItems)
+            {
+                var input = Regex.Replace(TestObjects.TEMPLATE_STRING, @"\{(url|title)\}", match => match.Groups[1].Value == "url" ? news.Key : news.Value);
+                builder.AppendLine(input);
+            }
+
+            Trace.WriteLine(builder.ToString());
         }
 
         [Test]
@@ -123,11 +133,12 @@ namespace ReplacementTemplateEngine
         }
 
         /// <summary>
-        /// Tokens accumulate in _tokens across calls; parsing twice on one instance doubles the
-        /// list. Null or empty input adds nothing.
+        /// Each call starts from an empty _tokens, so it holds the tokens of the template given last.
+        /// Null or empty input leaves it empty.
         /// </summary>
         public void ParseTemplate(string template)
         {
+            _tokens.Clear();
             if (string.IsNullOrEmpty(template)) return;
 
             var length = template.Length;
