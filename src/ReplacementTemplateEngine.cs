@@ -49,8 +49,8 @@ namespace ReplacementTemplateEngine
             {
                 // Each Replace returns a new string, so a title containing "{url}" would not be
                 // touched because url is substituted first.
-                var input = TestObjects.TEMPLATE_STRING.Replace("{url}", news.Key).Replace("{title}", news.Value);
-                builder.AppendLine(input);
+                var line = TestObjects.TEMPLATE_STRING.Replace("{url}", news.Key).Replace("{title}", news.Value);
+                builder.AppendLine(line);
             }
 
             Trace.WriteLine(builder.ToString());
@@ -63,8 +63,8 @@ namespace ReplacementTemplateEngine
 
             foreach (var news in TestObjects.NewsItems)
             {
-                var input = Regex.Replace(TestObjects.TEMPLATE_STRING, @"\{(url|title)\}", match => match.Groups[1].Value == "url" ? news.Key : news.Value);
-                builder.AppendLine(input);
+                var line = Regex.Replace(TestObjects.TEMPLATE_STRING, @"\{(url|title)\}", match => match.Groups[1].Value == "url" ? news.Key : news.Value);
+                builder.AppendLine(line);
             }
 
             Trace.WriteLine(builder.ToString());
